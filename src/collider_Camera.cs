@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class collider_Camera : MonoBehaviour {
-	public SmoothFollow followJS;
+	public Camera_Collision followJS;
 	public GameObject aa;
 	// Use this for initialization
 	void Start () {
