@@ -112,7 +112,7 @@ static class Program
 		clone.SendMessage("ReceiveJinengInjure1",50);
 		Engine.Frame(5);
 		var drop=Engine.scene.Except(before).Single();
-		Say("boss drop at height 1, level loaded",drop.name+", "+Application.loadedLevelName);
+		Say("boss drop, its height, level loaded",drop.name+", "+drop.transform.position.y+", "+Application.loadedLevelName);
 
 		menu.SendMessage("ReceiverKnow");
 		Say("Panel8 after ReceiverKnow",GameObject.Find("Panel8")!=null);
