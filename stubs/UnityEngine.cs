@@ -159,7 +159,7 @@ namespace UnityEngine
 		static void Each(string method)
 		{
 			foreach(var b in All<MonoBehaviour>())
-				if(b.started&&b&&b.gameObject.activeSelf)
+				if(b.started&&b.gameObject.activeSelf)
 					Call(b,method,null);
 		}
 		public static void Frame(int count=1)
