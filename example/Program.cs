@@ -48,6 +48,8 @@ static class Program
 		Pickup("addHp",-90,5,typeof(addHp));
 		Pickup("addMp",-90,10,typeof(addMp));
 		var boss=At("Boss",-90,40,typeof(Animation),typeof(AudioSource),typeof(BoxCollider),typeof(Enemy_2));
+		// The spawner's prefab is not a live enemy of the level.
+		boss.SetActive(false);
 		Pickup("addHp 1",5,0,typeof(addHp));
 		Pickup("addMp 1",8,0,typeof(addMp));
 		Pickup("gold 1",11,0,typeof(gold));

@@ -54,8 +54,13 @@ public class Enemy_2 : MonoBehaviour {
 			// Removing the collider at once stops further hits and triggers on the corpse.
 			Destroy(this.gameObject.GetComponent("BoxCollider"),0);
 			Destroy(this.gameObject,4);
-			// Loads the win scene on this death.
-			Application.LoadLevel("win");
+			// Loads the win scene once no other enemy of this kind lives.
+			bool last=true;
+			foreach(Enemy_2 other in FindObjectsOfType(typeof(Enemy_2)))
+				if(other.enemy_1Hp>0)
+					last=false;
+			if(last)
+				Application.LoadLevel("win");
 			// getgold guards both the death sound and the drop, so they happen once even though
 			// this block repeats every frame.
 			if(getgold==true)

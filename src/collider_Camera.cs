@@ -13,9 +13,10 @@ public class collider_Camera : MonoBehaviour {
 		// Compares by name, so any object sharing aa's name also counts.
 		if(abox.collider.gameObject.name==aa.gameObject.name)
 		{
-			// Hitting aa moves the follow camera closer each time, with no lower bound; other hits
-			// ease it back out to 8.
-			followJS.distance--;
+			// Hitting aa moves the follow camera closer each time, down to 1; other hits ease it
+			// back out to 8.
+			if(followJS.distance>1)
+				followJS.distance--;
 		}
 		else
 		{

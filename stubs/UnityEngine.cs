@@ -41,6 +41,7 @@ namespace UnityEngine
 			}
 			return c;
 		}
+		public static Object[] FindObjectsOfType(Type type){return Engine.All<Component>().Where(type.IsInstanceOfType).ToArray();}
 		internal virtual void Die(){destroyed=true;}
 	}
 

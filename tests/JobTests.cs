@@ -136,6 +136,8 @@ public class JobTests
 		foreach(var drop in new[]{"gold","addHp","addMp"})
 			At(drop,0,-90);
 		var e=At("Boss",0,1,typeof(Animation),typeof(AudioSource),typeof(BoxCollider),typeof(Enemy_2));
+		var other=At("Boss2",0,60,typeof(Animation),typeof(AudioSource),typeof(Enemy_2));
+		Application.loadedLevelName=null;
 		Engine.Frame(2);
 		e.SendMessage("ReceiverAttack");
 		Assert.Equal(90,h.heroHp);
@@ -151,8 +153,12 @@ public class JobTests
 		e.SendMessage("ReceiveJinengInjure1",50);
 		Engine.Frame(5);
 		Assert.Null(e.GetComponent<BoxCollider>());
-		Assert.Equal("win",Application.loadedLevelName);
+		// Another boss still lives: no win yet.
+		Assert.Null(Application.loadedLevelName);
 		Near(new Vector3(0,1,5),Assert.Single(Engine.scene,g=>g.name.EndsWith("(Clone)")));
+		other.SendMessage("ReceiveInjure",100);
+		Engine.Frame();
+		Assert.Equal("win",Application.loadedLevelName);
 	}
 
 	static addEnmey Spawner(params string[] enemies)
