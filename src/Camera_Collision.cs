@@ -26,8 +26,8 @@ public class Camera_Collision : MonoBehaviour
 				bool isOk=true;
 			// Yaw gap between this camera and the Player-tagged object, in degrees; 130 to 230
 			// means the camera is roughly facing back toward the hero.
-			float j=Mathf.Abs(((transform.rotation.eulerAngles.y)-(controller.transform.rotation.eulerAngles.y)));
-			if(j>130&&j<230)
+			float yawGap=Mathf.Abs(transform.rotation.eulerAngles.y-controller.transform.rotation.eulerAngles.y);
+			if(yawGap>130&&yawGap<230)
 			{
 				isOk=false;	
 			}
@@ -70,21 +70,21 @@ public class Camera_Collision : MonoBehaviour
 				
 			}
 				Vector3 desiredPos=target.position;
-			Vector3 Normal=(target.position-transform.position).normalized;
+			Vector3 toTarget=(target.position-transform.position).normalized;
 			
 			float agl = transform.eulerAngles.y;
 			
 			// The offset length is the camera's yaw in degrees, so the probe line grows from 0 to
 			// nearly 360 units as the yaw turns.
-			desiredPos-=agl*Normal;
+			desiredPos-=agl*toTarget;
 			
 			Debug.DrawLine (target.position,desiredPos,Color.red);
 			RaycastHit hit1;
 			if(Physics.Linecast(target.position,desiredPos,out hit1)){
-				string tag=hit1.collider.gameObject.tag;
+				string hitTag=hit1.collider.gameObject.tag;
 				// Hits on the camera itself or on terrain are ignored; any other blocker pulls the
 				// camera to the hit point.
-				if(tag != "MainCamera"&&tag!="terrain"){
+				if(hitTag != "MainCamera"&&hitTag!="terrain"){
 				transform.position=hit1.point;
 				}
 			}	
