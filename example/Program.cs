@@ -1,4 +1,4 @@
-// The start: does Unity's part for one level laid out in code, walks the Hero through it, sends what
+// Does Unity's part for one level laid out in code, walks the Hero through it, sends what
 // the player's input, the clips' events and the buttons would send, and prints what happens.
 using System;
 using System.Linq;

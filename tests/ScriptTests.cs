@@ -3,10 +3,10 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// One test a job of shared/JOBS.md, then the rules they rest on; each lays out a fresh level.
-public class JobTests
+// One test for each script's work, then the rules it rests on; each lays out a fresh level.
+public class ScriptTests
 {
-	public JobTests()
+	public ScriptTests()
 	{
 		Engine.Reset();
 	}
